@@ -95,7 +95,11 @@ public class GameTests
         Application.Frame();
     }
 
-    static Vector3 Mean() => GameObject.FindGameObjectsWithTag("Player").Aggregate(Vector3.zero, (sum, p) => sum + p.transform.position) / GameObject.FindGameObjectsWithTag("Player").Length;
+    static Vector3 Mean()
+    {
+        GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+        return players.Aggregate(Vector3.zero, (sum, p) => sum + p.transform.position) / players.Length;
+    }
 
     [Fact]
     public void TitleLoadsTheSquare()
