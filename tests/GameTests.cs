@@ -62,17 +62,19 @@ public class GameTests
         return body;
     }
 
-    /// <summary>Runs frames and tells whether the player showed white at some point.</summary>
-    static bool FlashesWhite(string name, float seconds, params string[] held)
+    /// <summary>Runs frames and tells whether what is watched came true after any of them.</summary>
+    static bool Ever(float seconds, Func<bool> watched, params string[] held)
     {
-        bool white = false;
+        bool seen = false;
         for (float end = Time.time + seconds; Time.time < end;)
         {
             Run(0.01f, held);
-            white |= Get<Renderer>(name).material.color.Equals(Color.white);
+            seen |= watched();
         }
-        return white;
+        return seen;
     }
+
+    static bool White(string name) => Get<Renderer>(name).material.color.Equals(Color.white);
 
     static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
@@ -216,13 +218,7 @@ public class GameTests
         Place("Green", -7, 2.5f);
         Run(0.05f, "Blue", "Yellow", "Green");
         Assert.True(red.velocity.y > 5);
-        float fastest = 0;
-        for (float end = Time.time + 5.5f; Time.time < end;)
-        {
-            Run(0.01f, "Blue", "Yellow", "Green");
-            fastest = Math.Max(fastest, red.velocity.magnitude);
-        }
-        Assert.True(fastest >= 50);
+        Assert.True(Ever(5.5f, () => red.velocity.magnitude >= 50, "Blue", "Yellow", "Green"));
     }
 
     [Fact]
@@ -231,7 +227,7 @@ public class GameTests
         Load();
         Spread();
         Input.SetAxis("Horizontal1", 1);
-        Assert.True(FlashesWhite("Blue", 4.9f - Time.time, "Red", "Green", "Yellow"));
+        Assert.True(Ever(4.9f - Time.time, () => White("Blue"), "Red", "Green", "Yellow"));
         Assert.Equal(0, Get<Rigidbody2D>("Blue").velocity.x);
         Run(1.2f, "Red", "Green", "Yellow");
         Assert.True(Get<Rigidbody2D>("Blue").velocity.x > 0);
@@ -255,7 +251,7 @@ public class GameTests
         Assert.Equal(5, Get<PlayerMovement>("Blue").flashTime);
         Application.Frame();
         Assert.True(red.velocity.x < 0 && blue.velocity.x > 0);
-        Assert.True(FlashesWhite("Blue", 0.3f));
+        Assert.True(Ever(0.3f, () => White("Blue")));
         Place("Yellow", 10, 0.8f).velocity = new Vector2(0, -10);
         Application.Frame();
         Application.Frame();
