@@ -154,8 +154,6 @@ public class AI : MonoBehaviour
                     rigid.AddForce((target.transform.position - transform.position).normalized * Time.deltaTime * 500);
                 }
                 rotLerp += Time.deltaTime * 4;
-                rotLerp2 = 0;
-                startRot2 = pointer.transform.rotation;
             }
         }
         if (target && obstructed)
@@ -317,7 +315,7 @@ public class AI : MonoBehaviour
         //DEATH
         if (Mathf.Abs(transform.position.x) > 60 || Mathf.Abs(transform.position.y) > 30)
         {
-            if (GameObject.Find(lastHit))
+            if (lastHit != null && GameObject.Find(lastHit))
             {
                 // The score object must be named "<name> Text" and carry ScoreText.
                 GameObject.Find(lastHit + " Text").GetComponent<ScoreText>().score += 1;

@@ -28,6 +28,8 @@ public class CameraScript : MonoBehaviour
     {
         players = GameObject.FindGameObjectsWithTag("Player");
         lastPlayerLength = players.Length;
+        // The time scale is global: a reload during the game-over slow motion would carry it over.
+        Time.timeScale = 1;
         winnerText = GameObject.Find("Winner Text");
         // "Winner Text" must exist in the scene with a Text component.
         winnerText.GetComponent<Text>().enabled = false;

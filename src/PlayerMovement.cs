@@ -258,7 +258,7 @@ public class PlayerMovement : MonoBehaviour
         {
             // The last "Player" that touched this one scores if it still exists; its score object
             // must be named "<name> Text".
-            if (GameObject.Find(lastHit))
+            if (lastHit != null && GameObject.Find(lastHit))
             {
                 GameObject.Find(lastHit + " Text").GetComponent<ScoreText>().score += 1;
             }

@@ -218,6 +218,11 @@ public class GameTests
         Place("Green", -7, 2.5f);
         Run(0.05f, "Blue", "Yellow", "Green");
         Assert.True(red.velocity.y > 5);
+        // Rolling toward a target on its other side turns the pointer that aims the dash.
+        Place("Red", -10, 0.5f).angularVelocity = 0;
+        Place("Green", -16, 0.5f);
+        Run(0.1f, "Blue", "Yellow", "Green");
+        Assert.True(GameObject.Find("Red Triangle").transform.position.x < red.transform.position.x);
         Assert.True(Ever(5.5f, () => red.velocity.magnitude >= 50, "Blue", "Yellow", "Green"));
     }
 
@@ -273,10 +278,12 @@ public class GameTests
         Assert.True(GameObject.Find("Red Triangle").transform.position.x >= 10000);
         Assert.Equal(RedColour, Get<ParticleSystem>("DeathExplosion(Clone)").startColor);
         Assert.True(Camera.main.GetComponent<CameraShake>().shakeIntesity > 0.4f);
-        // Nobody touched Blue: it dies without a point for anyone.
+        // Nobody touched Blue or Yellow: they die without a point for anyone.
         Place("Blue", -20, -31);
+        Place("Yellow", 10, -31);
         Application.Frame();
         Assert.False(GameObject.Find("Blue"));
+        Assert.False(GameObject.Find("Yellow"));
         Assert.Equal(1, Scenes.Colours.Sum(c => Get<ScoreText>(c + " Text").score));
     }
 
@@ -325,6 +332,11 @@ public class GameTests
         Assert.Equal(5, Camera.main.orthographicSize);
         Assert.Equal(GameObject.Find("Green").transform.position.x, Camera.main.transform.position.x, 3);
         Assert.InRange(Time.timeScale, 0.3f, 0.9f);
+        // A reload starts the next round at full speed.
+        Input.Press("Reload");
+        Application.Frame();
+        Application.Frame();
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

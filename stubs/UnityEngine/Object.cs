@@ -78,7 +78,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public static GameObject Find(string name) => Engine.scene.Find(g => g.name == name);
+        public static GameObject Find(string name) => name == null ? throw new System.ArgumentNullException(nameof(name)) : Engine.scene.Find(g => g.name == name);
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.scene.FindAll(g => g.tag == tag).ToArray();
 
