@@ -28,6 +28,6 @@ public class CameraShake : MonoBehaviour
     void RandomLerp()
     {
         // Lerp with t = 1 returns the second point, so startPos has no effect here.
-        transform.position = Vector3.Lerp(startPos, transform.position + new Vector3(Random.Range(-1 * shakeIntesity, shakeIntesity), Random.Range(-1 * shakeIntesity, shakeIntesity), -10), 1);
+        transform.position = Vector3.Lerp(startPos, transform.position + new Vector3(Random.Range(-1 * shakeIntesity, shakeIntesity), Random.Range(-1 * shakeIntesity, shakeIntesity), 0), 1);
     }
 }

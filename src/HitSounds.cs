@@ -45,8 +45,8 @@ public class HitSounds : MonoBehaviour
         {
             // Below the threshold the sound fades linearly to silence over one second, starting
             // from the last fast spin reading.
-            playerSource.volume = Mathf.Lerp((lastValue / 3000), 0, lerp);
-            playerSource.pitch = Mathf.Lerp((lastValue / 560), 0, lerp) * Time.timeScale;
+            playerSource.volume = Mathf.Lerp(Mathf.Pow((lastValue / 3000), 2), 0, lerp);
+            playerSource.pitch = Mathf.Lerp(Mathf.Pow((lastValue / 560), 2), 0, lerp) * Time.timeScale;
             lerp += Time.deltaTime;
         }
         // The pitch is 1 at speed 15. Scaling by the time scale keeps the audio in step with slow

@@ -187,7 +187,7 @@ public class PlayerScoring : MonoBehaviour
         {
             // Time.deltaTime is scaled, so a slowed time scale climbs back slowly at first and
             // faster as it nears 1.
-            Time.timeScale += Time.deltaTime * 4;
+            Time.timeScale = Mathf.Clamp(Time.timeScale + Time.deltaTime * 4, 0, 1);
         }
         // Speed is read after physics, so the next frame's collision callbacks see the speed from
         // before impact.

@@ -328,7 +328,7 @@ public class GameTests
         Assert.Equal(new Color(0, 1, .42f), winner.color);
         Application.Frame();
         Assert.False(Camera.main.GetComponent<CameraScript>().gameOverBegin);
-        Run(2, "Green");
+        Run(2, "Green", "Yellow");
         Assert.Equal(5, Camera.main.orthographicSize);
         Assert.Equal(GameObject.Find("Green").transform.position.x, Camera.main.transform.position.x, 3);
         Assert.InRange(Time.timeScale, 0.3f, 0.9f);
