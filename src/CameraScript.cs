@@ -48,7 +48,7 @@ public class CameraScript : MonoBehaviour
             SceneManager.LoadSceneAsync(SceneManager.GetActiveScene().name);
         }
 
-        //Fint the average position of every player
+        //Find the average position of every player
         players = GameObject.FindGameObjectsWithTag("Player");
         averagePos = Vector3.zero;
         for (int i = 0; i < players.Length; i++)

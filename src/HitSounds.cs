@@ -12,7 +12,7 @@ public class HitSounds : MonoBehaviour
     private AudioSource source;
     private AudioSource playerSource;
     private AudioSource dashSource;
-    private AudioSource grindScource;
+    private AudioSource grindSource;
     private AudioClip Impact;
     private float speed;
     private int min = 1;
@@ -25,8 +25,8 @@ public class HitSounds : MonoBehaviour
     {
         playerSource = GetComponent<AudioSource>();
         dashSource = transform.GetChild(0).GetComponent<AudioSource>();
-        grindScource = transform.GetChild(2).GetComponent<AudioSource>();
-        grindScource.volume = 0;
+        grindSource = transform.GetChild(2).GetComponent<AudioSource>();
+        grindSource.volume = 0;
     }
 
     // Update is called once per frame
@@ -53,7 +53,7 @@ public class HitSounds : MonoBehaviour
         // motion.
         dashSource.pitch = Mathf.Pow(speed / 15, 2) * Time.timeScale;
         // The volume reaches 1 at speed 65.
-        dashSource.volume = Mathf.Pow(speed / (5 * 13), 2);
+        dashSource.volume = Mathf.Pow(speed / 65, 2);
 
     }
 
@@ -72,14 +72,14 @@ public class HitSounds : MonoBehaviour
 
     private void OnCollisionStay2D(Collision2D col)
     {
-        grindScource.pitch = Mathf.Pow(speed / 15, 2) * Time.timeScale;
+        grindSource.pitch = Mathf.Pow(speed / 15, 2) * Time.timeScale;
         // The volume reaches 1 at speed 0.25, so any grinding contact is at or near full volume.
-        grindScource.volume = Mathf.Pow(speed * 4, 2);
+        grindSource.volume = Mathf.Pow(speed * 4, 2);
     }
 
     private void OnCollisionExit2D(Collision2D col)
     {
-        grindScource.volume = 0;
+        grindSource.volume = 0;
     }
 
     private void LateUpdate()
