@@ -106,10 +106,10 @@ public class AI : MonoBehaviour
         {
             // The ray starts from the pointer, one unit out from the centre, so it does not hit
             // this body's own collider first.
-            RaycastHit2D hit2 = Physics2D.Raycast(pointer.transform.position, target.transform.position - pointer.transform.position, Mathf.Infinity);
+            RaycastHit2D hit = Physics2D.Raycast(pointer.transform.position, target.transform.position - pointer.transform.position, Mathf.Infinity);
             Debug.DrawRay(pointer.transform.position, target.transform.position - pointer.transform.position, Color.red);
 
-            if (hit2 && hit2.transform.tag == "Obstacle")
+            if (hit && hit.transform.tag == "Obstacle")
             {
                 obstructed = true;
             }
